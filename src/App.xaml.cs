@@ -1,0 +1,12 @@
+using System.Security.Principal;
+using System.Windows;
+
+namespace Elnevik
+{
+	/// <summary>
+	/// Interaction logic for App.xaml
+	/// </summary>
+	public partial class App : Application
+	{
+	}
+}
