@@ -43,11 +43,6 @@ namespace Elnevik.HistoryCleaner.Tests
 			return new DriveInfo(_drive).AvailableFreeSpace;
 		}
 
-		string[] TempFiles(string userFile)
-		{
-			return Directory.GetFiles(_drive, "*", SearchOption.AllDirectories).Where(f => f != userFile).ToArray();
-		}
-
 		[Fact]
 		public void CleanFillsFreeSpaceWithRandomDataAndGivesItBack()
 		{
@@ -63,7 +58,7 @@ namespace Elnevik.HistoryCleaner.Tests
 				indexes.Add(i);
 				total = t;
 				freeAtLast = FreeSpace();
-				allRandom = TempFiles(userFile).All(f => File.ReadAllBytes(f).Any(b => b != 0));
+				allRandom = Directory.GetFiles(_drive, "*", SearchOption.AllDirectories).Where(f => f != userFile).All(f => File.ReadAllBytes(f).Any(b => b != 0));
 			};
 			Cleaner.DiskCleanProgress += _handler;
 
