@@ -185,6 +185,8 @@ namespace Elnevik.HistoryCleaner.Windows
 					{
 						//reset window mode
 						this.Cursor = Cursors.Arrow;
+						//unregister delete progress event
+						Cleaner.DiskCleanProgress -= new Cleaner.DiskCleanProgressDelegate(Deleter_DiskCleanProgress);
 						// Runs even if the clean throws, so the window always returns to idle
 						// mode.
 						cboDrives.IsEnabled = true;
