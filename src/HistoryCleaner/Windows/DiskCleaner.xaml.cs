@@ -52,7 +52,7 @@ namespace Elnevik.HistoryCleaner.Windows
 				progressBar1.Maximum = totalFileCount;
 				progressBar1.Value = currentFileIndex;
 				// Truncates, e.g. 25 of 200 gives 0.125, shown as 12%.
-				float pct = ((float)currentFileIndex) / ((float)totalFileCount);
+				float pct = (float)currentFileIndex / totalFileCount;
 				int ipct = (int)(pct * 100.0F);
 				this.Title = "Clean Disk [" + ipct.ToString() + "%]";
 				// The clean runs on the UI thread, so pumping messages here is what repaints the
