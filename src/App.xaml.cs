@@ -1,4 +1,3 @@
-using System.Security.Principal;
 using System.Windows;
 
 namespace Elnevik
